@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace VehicleVideoPlayer
+{
+    public class Configuration : Form
+    {
+    }
+}

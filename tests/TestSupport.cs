@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -34,6 +40,52 @@ namespace Tests
             {
                 throw ex.InnerException;
             }
+        }
+    }
+
+    /// <summary>
+    /// Runs the UI thread's messages, as the program's message loop would, and answers the
+    /// message boxes that open meanwhile.
+    /// </summary>
+    internal static class Ui
+    {
+        /// <summary>
+        /// Pumps messages until done() holds; false after timeoutMs.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> done, int timeoutMs = 10000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.ElapsedMilliseconds > timeoutMs)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Runs action; every message box that it opens is answered with answer. Returns the
+        /// boxes' texts in order.
+        /// </summary>
+        public static List<string> AnswerMessageBoxes(DialogResult answer, Action action)
+        {
+            List<string> texts = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None).ToList())
+                    {
+                        texts.Add(Priv.Get<string>(form, "msgbox_text"));
+                        form.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
         }
     }
 }

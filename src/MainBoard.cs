@@ -1584,6 +1584,9 @@ namespace VehicleVideoPlayer
 
         private void vbtn_FastFoward_Click(object sender, EventArgs e)
         {
+            // Stops a running rewind, then both sides play at twice the normal rate.
+            StopRewindTimer();
+            SetRate4Player(2);
         }
 
         private void vbtn_FastBackward_Click(object sender, EventArgs e)
@@ -1761,9 +1764,9 @@ namespace VehicleVideoPlayer
 
         private void SetVideoPlayRate()
         {
-            // Integer division gives whole-number rates. For example, a slider value of 15 gives
-            // rate 1, and values 0–9 give 0.
-            _LeftPlayer.InnerPlayer.PlaybackRate = _RightPlayer.InnerPlayer.PlaybackRate = track_Rate.Value / 10;
+            // The rate follows the slider in tenths. For example, a slider value of 15 gives rate
+            // 1.5, and 5 gives 0.5.
+            _LeftPlayer.InnerPlayer.PlaybackRate = _RightPlayer.InnerPlayer.PlaybackRate = track_Rate.Value / 10f;
         }
 
         private void track_Position_Scroll(object sender, ScrollEventArgs e)

@@ -226,6 +226,7 @@ namespace Implementation.Players
         private volatile bool _Switching;
         private IntPtr _WindowHandle;
         private int _Volume = 100;
+        private bool _Mute;
 
         internal VideoPlayer(LibVLC vlc)
         {
@@ -255,7 +256,11 @@ namespace Implementation.Players
             _Player.TimeChanged += (s, e) =>
             {
                 long time = e.Time;
-                EventThread.Post(() => TimeChanged?.Invoke(this, new MediaPlayerTimeChanged(time)));
+                EventThread.Post(() =>
+                {
+                    KeepAudio();
+                    TimeChanged?.Invoke(this, new MediaPlayerTimeChanged(time));
+                });
             };
         }
 
@@ -284,15 +289,12 @@ namespace Implementation.Players
         }
 
         /// <summary>
-        /// 0 to 100. Until libvlc has an audio output it reads the last value set.
+        /// 0 to 100. libvlc drops a volume or mute set while its audio output restarts (a clip
+        /// starts, the rate changes), so the player keeps the values and KeepAudio sets them again.
         /// </summary>
         public int Volume
         {
-            get
-            {
-                int volume = _Player.Volume;
-                return volume < 0 ? _Volume : volume;
-            }
+            get { return _Volume; }
             set
             {
                 _Volume = value;
@@ -302,13 +304,28 @@ namespace Implementation.Players
 
         public bool Mute
         {
-            get { return _Player.Mute; }
-            set { _Player.Mute = value; }
+            get { return _Mute; }
+            set
+            {
+                _Mute = value;
+                _Player.Mute = value;
+            }
         }
 
         public void ToggleMute()
         {
-            _Player.ToggleMute();
+            Mute = !_Mute;
+        }
+
+        private void KeepAudio()
+        {
+            int volume = _Player.Volume;
+            if (volume < 0)
+                return;
+            if (volume != _Volume)
+                _Player.Volume = _Volume;
+            if (_Player.Mute != _Mute)
+                _Player.Mute = _Mute;
         }
 
         public float PlaybackRate
@@ -374,8 +391,6 @@ namespace Implementation.Players
                     return;
                 _Player.Play(media);
                 _Started.Wait(5000);
-                if (_Player.Volume >= 0 && _Player.Volume != _Volume)
-                    _Player.Volume = _Volume;
             }
             finally
             {

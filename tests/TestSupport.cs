@@ -50,6 +50,19 @@ namespace Tests
     internal static class Ui
     {
         /// <summary>
+        /// Under Mono the test host's AppDomain names the tests' folder without the trailing
+        /// separator that the program's own AppDomain has, and MainBoard joins paths to it with +.
+        /// </summary>
+        public static void UseProgramBaseDirectory()
+        {
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            if (baseDirectory.EndsWith("/"))
+                return;
+            object setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            Priv.Set(setup, "application_base", baseDirectory + "/");
+        }
+
+        /// <summary>
         /// Pumps messages until done() holds; false after timeoutMs.
         /// </summary>
         public static bool PumpUntil(Func<bool> done, int timeoutMs = 10000)
@@ -86,6 +99,39 @@ namespace Tests
                 action();
             }
             return texts;
+        }
+
+        /// <summary>
+        /// Runs action; the file dialog that it opens is answered with files, as a user who types
+        /// them in and presses Open.
+        /// </summary>
+        public static void AnswerFileDialog(string[] files, Action action)
+        {
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    List<Control> controls = All(dialog).ToList();
+                    controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = string.Join(" ", files.Select(f => "\"" + f + "\""));
+                    controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                    yield return grandChild;
+            }
         }
     }
 }

@@ -1,12 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
 namespace Implementation
 {
     /// <summary>
-    /// Reads one section of an ini file ("key=value" lines under "[section]") relative to the
-    /// program's folder.
+    /// Reads and writes one section of an ini file ("key=value" lines under "[section]") relative
+    /// to the program's folder.
     /// </summary>
     public class IniFile
     {
@@ -51,6 +52,42 @@ namespace Implementation
                 }
             }
             return "";
+        }
+
+        /// <summary>
+        /// Sets key to value in this section and keeps every other line of the file. A missing key
+        /// is added after the section's last line; a missing section is added at the end.
+        /// </summary>
+        public void WriteValue(string key, string value)
+        {
+            List<string> lines = new List<string>(File.ReadAllLines(_Path, Encoding.UTF8));
+            bool inSection = false;
+            int insertAt = -1;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string line = lines[i].Trim();
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), _Section, StringComparison.OrdinalIgnoreCase);
+                else if (inSection)
+                {
+                    int equals = line.IndexOf('=');
+                    if (equals > 0 && string.Equals(line.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                    {
+                        lines[i] = key + "=" + value;
+                        File.WriteAllLines(_Path, lines, new UTF8Encoding(false));
+                        return;
+                    }
+                }
+                if (inSection && line != "")
+                    insertAt = i + 1;
+            }
+            if (insertAt == -1)
+            {
+                lines.Add("[" + _Section + "]");
+                insertAt = lines.Count;
+            }
+            lines.Insert(insertAt, key + "=" + value);
+            File.WriteAllLines(_Path, lines, new UTF8Encoding(false));
         }
     }
 }

@@ -298,7 +298,8 @@ namespace VehicleVideoPlayer
         {
             try
             {
-                if (this.WindowState == FormWindowState.Maximized)
+                // The form's own flag, since Mono reports a maximized window as Normal.
+                if (_IsFullScreen)
                 {
                     this.WindowState = FormWindowState.Normal;
                     this.FormBorderStyle = FormBorderStyle.None;
@@ -321,6 +322,9 @@ namespace VehicleVideoPlayer
                     ExtendVedioPanel(true);
                     ExtendDashboardPanel(true);
                     _IsFullScreen = true;
+                    // Full screen starts with the dashboard hidden and the video panels laid over
+                    // the freed height; the menu can show it again under them.
+                    CloseDashboard4FullScreen();
                 }
             }
             catch (Exception ex)
@@ -439,9 +443,6 @@ namespace VehicleVideoPlayer
                     dashboard.Chart.Location = new Point(0, _DashboardChildLocY);
                 }
                 _IsFullScreen = true;
-                // Full-screen layout ends by hiding the dashboard and re-laying the video panels
-                // over the freed height.
-                CloseDashboard4FullScreen();
             }
         }
 
@@ -708,9 +709,8 @@ namespace VehicleVideoPlayer
                     double distance = (double)Math.Sqrt(Math.Pow(difflat, 2) + Math.Pow(difflong, 2));
                     //方向在复合里面是北逆时针到西 +,北顺时针到东 -
                     d.Angle = (float)(Math.Acos(Math.Abs(difflat / distance)) * 180 / Math.PI);
-                    // A zero step gives 0/0, which is NaN. That NaN is only caught here when the
-                    // current culture prints it as this text.
-                    if (d.Angle.ToString().Equals("非数字")) d.Angle = 0;
+                    // A zero step (a standing car) gives 0/0, which is NaN; it counts as heading 0.
+                    if (float.IsNaN(d.Angle)) d.Angle = 0;
                     if (difflat > 0 && difflong < 0)
                         d.Angle = 360 - d.Angle;
                     else if (difflat < 0 && difflong < 0)

@@ -40,6 +40,17 @@ namespace VehicleVideoPlayer
                 mainBoard.CloseForm();
         }
 
+        /// <summary>
+        /// The header stands for the borderless window's title bar: a double-click there switches
+        /// full screen, as a maximize would.
+        /// </summary>
+        private void PlayerHeader_DoubleClick(object sender, EventArgs e)
+        {
+            MainBoard mainBoard = FindForm() as MainBoard;
+            if (mainBoard != null)
+                mainBoard.FullScreen();
+        }
+
         #region windows generated code
 
         private void InitializeComponent()
@@ -68,6 +79,7 @@ namespace VehicleVideoPlayer
             this.ForeColor = System.Drawing.Color.White;
             this.Name = "PlayerHeader";
             this.Size = new System.Drawing.Size(912, 40);
+            this.DoubleClick += new System.EventHandler(this.PlayerHeader_DoubleClick);
             this.ResumeLayout(false);
         }
 

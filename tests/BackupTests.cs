@@ -14,7 +14,7 @@ namespace Tests
     {
         private readonly string _Card = Path.Combine(Path.GetTempPath(), "vvp-card-" + Guid.NewGuid().ToString("N"));
         private readonly string _Target = Path.Combine(Path.GetTempPath(), "vvp-backup-" + Guid.NewGuid().ToString("N"));
-        private readonly MainBoard _MainBoard = new MainBoard();
+        private readonly MainBoard _MainBoard = Ui.NewMainBoard();
         private BackupMedias _Backup;
         private int _Progress;
 

@@ -19,7 +19,7 @@ namespace Tests
             string folder = Path.GetTempPath();
             try
             {
-                using (MainBoard mainBoard = new MainBoard())
+                using (MainBoard mainBoard = Ui.NewMainBoard())
                 {
                     mainBoard.Show();
                     Priv.Call(mainBoard, "vbtn_Configure_Click", mainBoard, EventArgs.Empty);

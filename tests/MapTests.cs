@@ -12,7 +12,7 @@ namespace Tests
         [Fact]
         public void MainBoardHandsTheRecordOfThePlayTimeToTheMap()
         {
-            using (MainBoard mainBoard = new MainBoard())
+            using (MainBoard mainBoard = Ui.NewMainBoard())
             {
                 DashboardObject first = new DashboardObject { Latitude = 22.5, Longitude = 113.9, Speed = 40 };
                 DashboardObject second = new DashboardObject { Latitude = 22.501, Longitude = 113.901, Speed = 45.5f };

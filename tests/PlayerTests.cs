@@ -22,8 +22,7 @@ namespace Tests
         /// </summary>
         internal static MainBoard StartAndOpen(params string[] files)
         {
-            Ui.UseProgramBaseDirectory();
-            MainBoard mainBoard = new MainBoard();
+            MainBoard mainBoard = Ui.NewMainBoard();
             mainBoard.Show();
             Ui.AnswerFileDialog(files, () => Priv.Call(mainBoard, "vbtn_OpenVideos_Click", mainBoard, EventArgs.Empty));
             Ui.PumpUntil(() => false, 300);
@@ -161,7 +160,7 @@ namespace Tests
         [Fact]
         public void MatchTwinsSwapsFolderAndSideLetter()
         {
-            MainBoard mainBoard = new MainBoard();
+            MainBoard mainBoard = Ui.NewMainBoard();
             try
             {
                 Assert.Equal("/card/CAMB/0101B.avi", Priv.Call(mainBoard, "MatchTwins", "/card/CAMA/0101A.avi"));

@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void MainBoardStartsWithItsLanguageTextsAndCaption()
         {
-            using (MainBoard mainBoard = new MainBoard())
+            using (MainBoard mainBoard = Ui.NewMainBoard())
             {
                 IniFile language = new IniFile("Globalization/" + Program.GetSelectedIniFile(), "MainBoard");
                 Assert.True(Program.IsStarted);
@@ -20,6 +20,16 @@ namespace Tests
                 Assert.Equal(language.ReadValue("menu_Chart"), Priv.Get<ToolStripMenuItem>(mainBoard, "menu_Chart").Text);
                 Assert.NotEqual("", language.ReadValue("menu_Chart"));
             }
+        }
+    
+        [Fact]
+        public void HeaderCloseButtonClosesTheMainWindow()
+        {
+            MainBoard mainBoard = Ui.NewMainBoard();
+            mainBoard.Show();
+            ((Button)Priv.Get<PlayerHeader>(mainBoard, "playerHeader1").Controls["btn_Close"]).PerformClick();
+            Ui.PumpUntil(() => false, 200);
+            Assert.True(mainBoard.IsDisposed);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using VehicleVideoPlayer;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -60,6 +61,21 @@ namespace Tests
                 return;
             object setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
             Priv.Set(setup, "application_base", baseDirectory + "/");
+        }
+
+        /// <summary>
+        /// Creates the main window as Program.Main does, and returns once the loading window that
+        /// its constructor shows on a pool thread has closed itself: under Mono two threads that
+        /// read X events at once can take each other's events and hang.
+        /// </summary>
+        public static MainBoard NewMainBoard()
+        {
+            UseProgramBaseDirectory();
+            Program.LoadingFrm = null;
+            MainBoard mainBoard = new MainBoard();
+            if (!PumpUntil(() => Program.LoadingFrm != null && Program.LoadingFrm.DialogResult != DialogResult.None && !Program.LoadingFrm.IsHandleCreated))
+                throw new TimeoutException("The loading window did not close.");
+            return mainBoard;
         }
 
         /// <summary>

@@ -38,20 +38,10 @@ namespace Implementation
         {
             if (!File.Exists(_Path))
                 return "";
-            bool inSection = false;
-            foreach (string raw in File.ReadAllLines(_Path, Encoding.UTF8))
-            {
-                string line = raw.Trim();
-                if (line.StartsWith("[") && line.EndsWith("]"))
-                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), _Section, StringComparison.OrdinalIgnoreCase);
-                else if (inSection)
-                {
-                    int equals = line.IndexOf('=');
-                    if (equals > 0 && string.Equals(line.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
-                        return line.Substring(equals + 1).Trim();
-                }
-            }
-            return "";
+            string[] lines = File.ReadAllLines(_Path, Encoding.UTF8);
+            int sectionEnd;
+            int index = FindKey(lines, key, out sectionEnd);
+            return index < 0 ? "" : lines[index].Substring(lines[index].IndexOf('=') + 1).Trim();
         }
 
         /// <summary>
@@ -61,8 +51,30 @@ namespace Implementation
         public void WriteValue(string key, string value)
         {
             List<string> lines = new List<string>(File.ReadAllLines(_Path, Encoding.UTF8));
+            int sectionEnd;
+            int index = FindKey(lines, key, out sectionEnd);
+            if (index >= 0)
+                lines[index] = key + "=" + value;
+            else
+            {
+                if (sectionEnd == -1)
+                {
+                    lines.Add("[" + _Section + "]");
+                    sectionEnd = lines.Count;
+                }
+                lines.Insert(sectionEnd, key + "=" + value);
+            }
+            File.WriteAllLines(_Path, lines, new UTF8Encoding(false));
+        }
+
+        /// <summary>
+        /// The index of key's line in this section, or -1. sectionEnd is the index after the
+        /// section's last line that is not blank, or -1 without the section.
+        /// </summary>
+        private int FindKey(IList<string> lines, string key, out int sectionEnd)
+        {
             bool inSection = false;
-            int insertAt = -1;
+            sectionEnd = -1;
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
@@ -72,22 +84,12 @@ namespace Implementation
                 {
                     int equals = line.IndexOf('=');
                     if (equals > 0 && string.Equals(line.Substring(0, equals).Trim(), key, StringComparison.OrdinalIgnoreCase))
-                    {
-                        lines[i] = key + "=" + value;
-                        File.WriteAllLines(_Path, lines, new UTF8Encoding(false));
-                        return;
-                    }
+                        return i;
                 }
                 if (inSection && line != "")
-                    insertAt = i + 1;
+                    sectionEnd = i + 1;
             }
-            if (insertAt == -1)
-            {
-                lines.Add("[" + _Section + "]");
-                insertAt = lines.Count;
-            }
-            lines.Insert(insertAt, key + "=" + value);
-            File.WriteAllLines(_Path, lines, new UTF8Encoding(false));
+            return -1;
         }
     }
 }

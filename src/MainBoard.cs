@@ -1364,6 +1364,7 @@ namespace VehicleVideoPlayer
         {
             dashboard.Gauges.Visible = true;
             dashboard.Chart.Visible = false;
+            dashboard.Visible = true;
             _IsShowDashboard = true;
             dashboard.Gauges.StartProcess();
             dashboard.Chart.StopProcess();
@@ -1375,6 +1376,7 @@ namespace VehicleVideoPlayer
         {
             dashboard.Chart.Visible = true;
             dashboard.Gauges.Visible = false;
+            dashboard.Visible = true;
             _IsShowDashboard = true;
             dashboard.Chart.StartProcess();
             dashboard.Gauges.StopProcess();
@@ -1667,6 +1669,12 @@ namespace VehicleVideoPlayer
 
         private void Events_DurationChanged(object sender, MediaDurationChange e)
         {
+            // Every clip of both lists reports its own duration when it is parsed; only the clip
+            // being played, at _MediaListIndex in either list, sets the length.
+            int i = _MediaListIndex;
+            IMedia left = i < _LeftMedia.Count ? _LeftMedia[i] : null, right = i < _RightMedia.Count ? _RightMedia[i] : null;
+            if ((left == null || sender != left.Events) && (right == null || sender != right.Events))
+                return;
             _TotalTimeSpan = TimeSpan.FromMilliseconds(e.NewDuration);
             UISync.Execute(() => lblDuration.Text = TimeSpan.FromMilliseconds(e.NewDuration).ToString().Substring(0, 8));
         }
@@ -1849,9 +1857,9 @@ namespace VehicleVideoPlayer
 
         private void MainBoard_KeyDown(object sender, KeyEventArgs e)
         {
-            // The switch ignores modifiers, so Ctrl+B, Ctrl+F and Ctrl+N also run the plain-letter
-            // action before the Ctrl branch below.
-            switch (e.KeyCode)
+            // The letter actions run only without Ctrl: Ctrl+B, Ctrl+F and Ctrl+N belong to the Ctrl
+            // branch below.
+            switch (e.Control ? Keys.None : e.KeyCode)
             {
                 case Keys.A:
                     vbtn_Pause_Click(this, EventArgs.Empty);

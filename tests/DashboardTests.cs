@@ -111,10 +111,18 @@ namespace Tests
                 Assert.Equal(new Point(0, left.Height), dashboard.Location);
                 Priv.Call(mainBoard, "menu_CloseDashboard_Click", mainBoard, EventArgs.Empty);
                 Assert.Equal(screen.Height - controls, left.Height);
+                // Gauges or Chart alone show the closed dashboard again, under the videos.
+                Priv.Call(mainBoard, "menu_Gauges_Click", mainBoard, EventArgs.Empty);
+                Assert.True(dashboard.Gauges.Visible && !dashboard.Chart.Visible && dashboard.Location == new Point(0, left.Height));
+                Priv.Call(mainBoard, "menu_Chart_Click", mainBoard, EventArgs.Empty);
+                Assert.True(dashboard.Chart.Visible && !dashboard.Gauges.Visible && dashboard.Chart.Location.X == 0);
 
                 Priv.Call(mainBoard, "MainBoard_DoubleClick", mainBoard, EventArgs.Empty);
                 Assert.True(dashboard.Visible && dashboard.Location == new Point(0, 354));
                 Assert.Equal(new Rectangle(457, 47, 448, 298), right.Bounds);
+                Priv.Call(mainBoard, "menu_CloseDashboard_Click", mainBoard, EventArgs.Empty);
+                Priv.Call(mainBoard, "menu_Gauges_Click", mainBoard, EventArgs.Empty);
+                Assert.True(dashboard.Visible && dashboard.Gauges.Visible);
             }
             finally
             {

@@ -15,6 +15,7 @@ namespace Tests
         private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
         private static readonly string ClipA = Path.Combine(Data, "CAMA", "0101A.avi");
         private static readonly string NoTwin = Path.Combine(Data, "CAMA", "0103A.avi");
+        private static readonly string Short = Path.Combine(Data, "CAMA", "0102A.avi");
         private static readonly string Solo = Path.Combine(Data, "solo.avi");
 
         /// <summary>
@@ -114,6 +115,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ClockShowsThePlayingClipsLengthNotTheLastParsed()
+        {
+            MainBoard mainBoard = StartAndOpen(ClipA, Short);
+            try
+            {
+                // 0102A and its twin last 2 s and are parsed last. The time events follow the parse
+                // events through the same queue.
+                Assert.True(Ui.PumpUntil(() => Label(mainBoard, "lblTime") != "00:00:00"));
+                Assert.Equal("00:00:03", Label(mainBoard, "lblDuration"));
+            }
+            finally
+            {
+                StopAndClose(mainBoard);
+            }
+        }
+
+        [Fact]
         public void ClipEndStopsAndResetsBothSides()
         {
             MainBoard mainBoard = StartAndOpen(ClipA);
@@ -141,7 +159,7 @@ namespace Tests
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Snapshot");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
-            MainBoard mainBoard = StartAndOpen(ClipA);
+            MainBoard mainBoard = StartAndOpen(ClipA, NoTwin);
             try
             {
                 Ui.PumpUntil(() => Left(mainBoard).Time > 1000);
@@ -149,6 +167,12 @@ namespace Tests
                 Ui.PumpUntil(() => false, 300);
                 string time = Label(mainBoard, "lblTime").Replace(":", "_");
                 Priv.Call(mainBoard, "vbtn_Snapshot_Click", mainBoard, EventArgs.Empty);
+                Assert.True(Ui.PumpUntil(() => File.Exists(Path.Combine(folder, "A_" + time + ".png")) && File.Exists(Path.Combine(folder, "B_" + time + ".png"))));
+
+                // Ctrl+N takes the snapshot alone: the clip stays, and both sides are written again.
+                Directory.Delete(folder, true);
+                Priv.Call(mainBoard, "MainBoard_KeyDown", mainBoard, new KeyEventArgs(Keys.Control | Keys.N));
+                Assert.Equal("0101A", mainBoard.Text);
                 Assert.True(Ui.PumpUntil(() => File.Exists(Path.Combine(folder, "A_" + time + ".png")) && File.Exists(Path.Combine(folder, "B_" + time + ".png"))));
             }
             finally

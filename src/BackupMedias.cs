@@ -66,7 +66,9 @@ namespace VehicleVideoPlayer
                 List<MediaInfo> list = dgv_MediaList.DataSource as List<MediaInfo>;
                 if (list != null && list.Count > 0)
                 {
-                    backgroundWorker.RunWorkerAsync();
+                    // The worker gets the list, the backup folder and the card as they are now, so that
+                    // a refresh or another folder chosen meanwhile leaves the running backup alone.
+                    backgroundWorker.RunWorkerAsync(Tuple.Create(list, txt_BackupDir.Text, cb_Driver.Text));
                     btn_StartBackup.Enabled = false;
                     btn_PauseBackup.Enabled = true;
                 }
@@ -137,7 +139,8 @@ namespace VehicleVideoPlayer
                 long readedTotalLength = 0;
                 long totalLength = 0;
 
-                List<MediaInfo> list = dgv_MediaList.DataSource as List<MediaInfo>;
+                Tuple<List<MediaInfo>, string, string> backup = (Tuple<List<MediaInfo>, string, string>)e.Argument;
+                List<MediaInfo> list = backup.Item1;
                 // The first pass sums every size so that CopyFile can report progress against the
                 // grand total.
                 foreach (MediaInfo mediaInfo in list)
@@ -146,10 +149,11 @@ namespace VehicleVideoPlayer
                 }
                 foreach (MediaInfo mediaInfo in list)
                 {
-                    // The destination uses only the file name. Files with the same name in
-                    // different source folders map to one path, and FileMode.Create overwrites it,
-                    // so the last one copied remains.
-                    int copyResult = CopyFile(mediaInfo.FullPath, Path.Combine(txt_BackupDir.Text, mediaInfo.FileName), readedTotalLength, totalLength);
+                    // The destination keeps the file's folders below the card, so files with the same
+                    // name in different folders don't overwrite each other.
+                    string toFile = Path.Combine(backup.Item2, mediaInfo.FullPath.Substring(backup.Item3.Length).TrimStart('\\', '/'));
+                    Directory.CreateDirectory(Path.GetDirectoryName(toFile));
+                    int copyResult = CopyFile(mediaInfo.FullPath, toFile, readedTotalLength, totalLength);
                     if (copyResult == -1) { e.Result = -1; break; }
                     // e.Result ends as the total bytes copied, or -1 on interruption.
                     // RunWorkerCompleted tells the two apart by comparing the text "-1".
@@ -169,14 +173,16 @@ namespace VehicleVideoPlayer
         {
             btn_PauseBackup.Enabled = false;
             btn_StartBackup.Enabled = true;
-            if (e.Result.ToString() == "-1") MessageBox.Show("backup interrupted!"); else MessageBox.Show("backup completely！");
+            // A failed copy (Error) or a cancel before the first file (Cancelled) has no Result.
+            if (e.Error != null || e.Cancelled || e.Result.ToString() == "-1") MessageBox.Show("backup interrupted!"); else MessageBox.Show("backup completely！");
             progress4Backup.Value = 0;
         }
 
         private void btn_PauseBackup_Click(object sender, EventArgs e)
         {
             btn_PauseBackup.Enabled = false;
-            btn_StartBackup.Enabled = true;
+            // Start comes back in RunWorkerCompleted, once the worker has stopped.
+            btn_StartBackup.Enabled = !backgroundWorker.IsBusy;
             backgroundWorker.CancelAsync();
         }
 
@@ -186,32 +192,36 @@ namespace VehicleVideoPlayer
         /// </summary>
         private int CopyFile(string fromFile, string toFile, long readedTotalLength, long totalLength)
         {
-            FileStream from = new FileStream(fromFile, FileMode.Open);
-            FileStream to = new FileStream(toFile, FileMode.Create);
-            long fileLength = from.Length;
-            // A 1 MiB buffer means one cancellation check and one progress report per MiB read.
-            byte[] buffer = new byte[1024 * 1024];
-            int r = from.Read(buffer, 0, buffer.Length);
-            long totalBytes = 0;
-            while (r != 0)
+            // The source is only read, so read-only files and write-protected cards are copied too;
+            // both streams are closed however the copy ends.
+            using (FileStream from = new FileStream(fromFile, FileMode.Open, FileAccess.Read))
+            using (FileStream to = new FileStream(toFile, FileMode.Create))
             {
-                if (backgroundWorker.CancellationPending)
+                long fileLength = from.Length;
+                // A 1 MiB buffer means one cancellation check and one progress report per MiB read.
+                byte[] buffer = new byte[1024 * 1024];
+                int r = from.Read(buffer, 0, buffer.Length);
+                long totalBytes = 0;
+                while (r != 0)
                 {
-                    from.Close(); to.Close(); buffer = null;
-                    return -1;
+                    if (backgroundWorker.CancellationPending)
+                    {
+                        from.Close(); to.Close(); buffer = null;
+                        return -1;
+                    }
+                    to.Write(buffer, 0, r);
+                    totalBytes = totalBytes + r;
+                    readedTotalLength += r;
+                    // The percentage covers the whole backup, not this file. readedTotalLength arrives
+                    // holding the bytes of earlier files and grows only inside this call. For example,
+                    // 50 MB done out of 200 MB in total gives 25.
+                    int progressPercentage = (int)(readedTotalLength * 100 / totalLength);
+                    backgroundWorker.ReportProgress(progressPercentage);
+                    r = from.Read(buffer, 0, buffer.Length);
                 }
-                to.Write(buffer, 0, r);
-                totalBytes = totalBytes + r;
-                readedTotalLength += r;
-                // The percentage covers the whole backup, not this file. readedTotalLength arrives
-                // holding the bytes of earlier files and grows only inside this call. For example,
-                // 50 MB done out of 200 MB in total gives 25.
-                int progressPercentage = (int)(readedTotalLength * 100 / totalLength);
-                backgroundWorker.ReportProgress(progressPercentage);
-                r = from.Read(buffer, 0, buffer.Length);
+                from.Close(); to.Close(); buffer = null;
+                return 1;
             }
-            from.Close(); to.Close(); buffer = null;
-            return 1;
         }
 
         private void btn_Refresh_Click(object sender, EventArgs e)

@@ -275,13 +275,15 @@ namespace VehicleVideoPlayer
                 switch (keyData)
                 {
                     case Keys.Escape:
-                        FullScreen();
+                        // Escape only leaves full screen.
+                        if (_IsFullScreen)
+                            FullScreen();
                         break;
                 }
             }
-            // Returning false leaves the key unhandled here. Normal key processing still runs,
-            // including MainBoard_KeyDown through KeyPreview.
-            return false;
+            // The base runs the menu's shortcut keys; a key it leaves unhandled goes on to
+            // MainBoard_KeyDown through KeyPreview.
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void InitControls()
@@ -1551,10 +1553,6 @@ namespace VehicleVideoPlayer
             {
                 _LeftPlayer.InnerPlayer.Stop();
                 _RightPlayer.InnerPlayer.Stop();
-                ((IDisposable)_LeftPlayer.InnerPlayer).Dispose();
-                ((IDisposable)_RightPlayer.InnerPlayer).Dispose();
-                ((IDisposable)_LeftMedia).Dispose();
-                ((IDisposable)_RightMedia).Dispose();
                 dashboard.Chart.StopProcess();
                 gcCollectTimer.Stop();
                 GC.Collect();
@@ -1912,6 +1910,11 @@ namespace VehicleVideoPlayer
             // Dashboard processing is stopped before UISync is disposed.
             dashboard.Gauges.StopProcess();
             dashboard.Chart.StopProcess();
+            // The players and lists play again after a stop, so they are released only here.
+            ((IDisposable)_LeftPlayer.InnerPlayer).Dispose();
+            ((IDisposable)_RightPlayer.InnerPlayer).Dispose();
+            ((IDisposable)_LeftMedia).Dispose();
+            ((IDisposable)_RightMedia).Dispose();
             UISync.Dispose();
         }
 

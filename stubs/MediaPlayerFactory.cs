@@ -221,7 +221,7 @@ namespace Implementation.Players
     /// </summary>
     public class VideoPlayer : IVideoPlayer, IMediaPlayerEvents, IDisposable
     {
-        private readonly VlcPlayer _Player;
+        private VlcPlayer _Player;
         private readonly ManualResetEventSlim _Started = new ManualResetEventSlim(false);
         private volatile bool _Switching;
         private IntPtr _WindowHandle;
@@ -368,12 +368,15 @@ namespace Implementation.Players
         }
 
         /// <summary>
-        /// Stops and lets go of the clip; the player can play again afterwards.
+        /// Stops and lets go of libvlc's player, which the collector then releases; like any
+        /// disposed object, this player can't be used again.
         /// </summary>
         public void Dispose()
         {
+            if (_Player == null)
+                return;
             _Player.Stop();
-            _Player.Media = null;
+            _Player = null;
         }
 
         /// <summary>

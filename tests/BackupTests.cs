@@ -44,7 +44,7 @@ namespace Tests
             return (List<MediaInfo>)Priv.Get<DataGridView>(_Backup, "dgv_MediaList").DataSource;
         }
 
-        private List<string> Copy(int files, bool pause)
+        private List<string> Copy(int files, Action whileCopying)
         {
             for (int i = 0; i < files; i++)
                 File.WriteAllBytes(Path.Combine(_Card, "CAMA", i + "A.avi"), new byte[8 << 20]);
@@ -56,8 +56,8 @@ namespace Tests
             {
                 Priv.Call(_Backup, "btn_StartBackup_Click", _Backup, EventArgs.Empty);
                 // The worker is inside DoWork once it has created its first file.
-                if (pause && SpinWait.SpinUntil(() => Directory.GetFiles(_Target).Length > 0, 5000))
-                    Priv.Call(_Backup, "btn_PauseBackup_Click", _Backup, EventArgs.Empty);
+                if (whileCopying != null && SpinWait.SpinUntil(() => Directory.GetFiles(_Target, "*", SearchOption.AllDirectories).Length > 0, 5000))
+                    whileCopying();
                 Assert.True(Ui.PumpUntil(() => !worker.IsBusy));
             });
         }
@@ -75,19 +75,56 @@ namespace Tests
             Assert.Equal(Path.Combine(_Card, "CAMA", "sub"), list[0].FilePath);
         }
 
-        [Fact]
-        public void StartCopiesEveryFileIntoTheBackupFolder()
+        private int Copied()
         {
-            Assert.Equal(new[] { "backup completely！" }, Copy(3, false));
-            Assert.Equal(100, _Progress);
-            Assert.Equal(3, Directory.GetFiles(_Target).Count(f => new FileInfo(f).Length == 8 << 20));
+            return Directory.GetFiles(Path.Combine(_Target, "CAMA")).Count(f => new FileInfo(f).Length == 8 << 20);
         }
 
         [Fact]
-        public void PauseInterruptsTheCopy()
+        public void StartCopiesEveryFileIntoTheBackupFolder()
         {
-            Assert.Equal(new[] { "backup interrupted!" }, Copy(6, true));
-            Assert.True(Directory.GetFiles(_Target).Count(f => new FileInfo(f).Length == 8 << 20) < 6);
+            // A clip named like another one in a subfolder, held open by a reader that lets others
+            // only read; another folder is chosen while the copy runs.
+            string twin = Path.Combine(_Card, "CAMA", "sub", "0A.avi"), other = _Target + "-other";
+            File.WriteAllText(twin, "twin");
+            Directory.CreateDirectory(other);
+            try
+            {
+                using (File.OpenRead(twin))
+                    Assert.Equal(new[] { "backup completely！" }, Copy(3, () => Priv.Get<TextBox>(_Backup, "txt_BackupDir").Text = other));
+                Assert.Empty(Directory.GetFileSystemEntries(other));
+            }
+            finally
+            {
+                Directory.Delete(other, true);
+            }
+            Assert.Equal(100, _Progress);
+            Assert.Equal(3, Copied());
+            Assert.Equal("twin", File.ReadAllText(Path.Combine(_Target, "CAMA", "sub", "0A.avi")));
+        }
+
+        [Fact]
+        public void PauseInterruptsTheCopyAndStartWaitsForIt()
+        {
+            Button start = Priv.Get<Button>(_Backup, "btn_StartBackup");
+            Assert.Equal(new[] { "backup interrupted!" }, Copy(6, () =>
+            {
+                Priv.Call(_Backup, "btn_PauseBackup_Click", _Backup, EventArgs.Empty);
+                Assert.False(start.Enabled);
+            }));
+            Assert.True(start.Enabled && Copied() < 6);
+            Assert.Equal(new[] { "backup completely！" }, Copy(6, null));
+            Assert.Equal(6, Copied());
+        }
+
+        [Fact]
+        public void AClipGoneFromTheCardInterruptsTheBackup()
+        {
+            string clip = Path.Combine(_Card, "CAMA", "0101A.avi");
+            File.WriteAllText(clip, "a");
+            Priv.Get<ComboBox>(_Backup, "cb_Driver").SelectedIndex = 0;
+            File.Delete(clip);
+            Assert.Equal(new[] { "backup interrupted!" }, Copy(0, null));
         }
 
         [Fact]

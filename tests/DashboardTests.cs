@@ -92,6 +92,11 @@ namespace Tests
             {
                 DashboardControl dashboard = Priv.Get<DashboardControl>(mainBoard, "dashboard");
                 Panel left = Priv.Get<Panel>(mainBoard, "pl_LeftVedio"), right = Priv.Get<Panel>(mainBoard, "pl_RightVideo");
+                // Escape in the window stays in the window; the menu's shortcut Alt+C closes the dashboard.
+                Priv.Call(mainBoard, "ProcessCmdKey", Message.Create(mainBoard.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero), Keys.Escape);
+                Assert.False(Priv.Get<bool>(mainBoard, "_IsFullScreen"));
+                Assert.True((bool)Priv.Call(mainBoard, "ProcessCmdKey", Message.Create(mainBoard.Handle, 0x104, (IntPtr)Keys.C, IntPtr.Zero), Keys.Alt | Keys.C));
+                Assert.False(dashboard.Visible);
                 Priv.Call(mainBoard, "menu_Gauges_Click", mainBoard, EventArgs.Empty);
                 Assert.True(dashboard.Gauges.Visible && !dashboard.Chart.Visible && dashboard.Gauges.Width == mainBoard.Width);
                 Priv.Call(mainBoard, "menu_GaugesChart_Click", mainBoard, EventArgs.Empty);

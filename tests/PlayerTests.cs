@@ -141,7 +141,7 @@ namespace Tests
                 Assert.True(Ui.PumpUntil(() => !Left(mainBoard).IsPlaying && Label(mainBoard, "lblTime") == "00:00:00", 8000));
                 Assert.False(Right(mainBoard).IsPlaying);
                 Assert.Equal(0, Priv.Get<MB.Controls.ColorSlider>(mainBoard, "track_Position").Value);
-                // Play again after the end: the lists still work after StopVideo disposed them.
+                // Play again after the end: StopVideo only stops the players and lists.
                 Priv.Call(mainBoard, "vbtn_PlayVideo_Click", mainBoard, EventArgs.Empty);
                 Assert.True(Left(mainBoard).IsPlaying && Right(mainBoard).IsPlaying);
             }

@@ -113,7 +113,20 @@ namespace VehicleVideoPlayer
             string[] filterArray = filterString.Split(';');
             foreach (string filter in filterArray)
             {
-                string[] paths = Directory.GetFiles(driverPath, filter, SearchOption.AllDirectories);
+                // The folders are searched one by one, so a folder that can't be read, such as a
+                // protected system folder, is skipped and doesn't stop the whole scan.
+                List<string> paths = new List<string>();
+                Queue<string> folders = new Queue<string>(new[] { driverPath });
+                while (folders.Count > 0)
+                {
+                    string folder = folders.Dequeue();
+                    try
+                    {
+                        paths.AddRange(Directory.GetFiles(folder, filter));
+                        foreach (string subFolder in Directory.GetDirectories(folder)) folders.Enqueue(subFolder);
+                    }
+                    catch (UnauthorizedAccessException) { }
+                }
                 foreach (string path in paths)
                 {
                     MediaInfo mediaInfo = new MediaInfo();

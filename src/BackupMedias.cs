@@ -34,7 +34,7 @@ namespace VehicleVideoPlayer
             backgroundWorker.WorkerSupportsCancellation = true;
             // The drive is added without being selected, so no list is loaded until the user picks
             // it or presses refresh.
-            GetDirvers();
+            GetDrivers();
 
             Implementation.IniFile ini = new Implementation.IniFile();
             txt_BackupDir.Text = ini.ReadValue("BackupDir");
@@ -90,7 +90,7 @@ namespace VehicleVideoPlayer
             dgv_MediaList.DataSource = GetMediaList(cb_Driver.Text, ConfigurationManager.AppSettings["VideoFilter"]);
             btn_BackupDir.Enabled = true;
         }
-        private void GetDirvers()
+        private void GetDrivers()
         {
             DriveInfo[] ss = DriveInfo.GetDrives();
             foreach (DriveInfo s in ss)

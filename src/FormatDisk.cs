@@ -17,7 +17,7 @@ namespace VehicleVideoPlayer
         {
             InitializeComponent();
 
-            GetDirvers();
+            GetDrivers();
 
             //set the languages.
             SetLanguages();
@@ -42,7 +42,7 @@ namespace VehicleVideoPlayer
             MessageBox.Show(_DoneText, this.Text);
         }
 
-        private void GetDirvers()
+        private void GetDrivers()
         {
             DriveInfo[] ss = DriveInfo.GetDrives();
             foreach (DriveInfo s in ss)

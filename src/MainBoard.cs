@@ -180,7 +180,7 @@ namespace VehicleVideoPlayer
             _RightPlayer.Events.MediaEnded += new EventHandler(Events_MediaEnded);
 
             //视频缩略图控制窗口句柄
-            this._LeftPlayer.InnerPlayer.WindowHandle = this.pl_LeftVedio.Handle;
+            this._LeftPlayer.InnerPlayer.WindowHandle = this.pl_LeftVideo.Handle;
             this._RightPlayer.InnerPlayer.WindowHandle = this.pl_RightVideo.Handle;
             // The volume slider starts at the player's current volume.
             track_Volume.Value = this._LeftPlayer.InnerPlayer.Volume;
@@ -310,7 +310,7 @@ namespace VehicleVideoPlayer
                     this.Width = int.Parse(ConfigurationManager.AppSettings["FormWidth"]);
                     this.Height = int.Parse(ConfigurationManager.AppSettings["FormHeight"]);
                     _IsShowDashboard = true;
-                    ExtendVedioPanel(false);
+                    ExtendVideoPanel(false);
                     ExtendDashboardPanel(false);
 
                     _IsFullScreen = false;
@@ -321,7 +321,7 @@ namespace VehicleVideoPlayer
                 {
                     this.FormBorderStyle = FormBorderStyle.None;
                     this.WindowState = FormWindowState.Maximized;
-                    ExtendVedioPanel(true);
+                    ExtendVideoPanel(true);
                     ExtendDashboardPanel(true);
                     _IsFullScreen = true;
                     // Full screen starts with the dashboard hidden and the video panels laid over
@@ -339,27 +339,27 @@ namespace VehicleVideoPlayer
         /// 扩展播放面板
         /// </summary>
         /// <param name="isFull"></param>
-        private void ExtendVedioPanel(bool isFull)
+        private void ExtendVideoPanel(bool isFull)
         {
             if (!isFull)
             {
                 playerHeader1.Visible = true;
-                if (pl_LeftVedio.Visible && pl_RightVideo.Visible)
+                if (pl_LeftVideo.Visible && pl_RightVideo.Visible)
                 {
-                    pl_LeftVedio.Width = pl_RightVideo.Width = _VideoWidth;
-                    pl_LeftVedio.Height = pl_RightVideo.Height = _VideoHeight;
-                    pl_LeftVedio.Location = new System.Drawing.Point(8, _VideoLocationY);
+                    pl_LeftVideo.Width = pl_RightVideo.Width = _VideoWidth;
+                    pl_LeftVideo.Height = pl_RightVideo.Height = _VideoHeight;
+                    pl_LeftVideo.Location = new System.Drawing.Point(8, _VideoLocationY);
                     pl_RightVideo.Location = new System.Drawing.Point(_VideoLocationX, _VideoLocationY);
                 }
-                else if (pl_LeftVedio.Visible && !pl_RightVideo.Visible)
+                else if (pl_LeftVideo.Visible && !pl_RightVideo.Visible)
                 {
-                    pl_LeftVedio.Width = _VideoWidth;
-                    pl_LeftVedio.Height = _VideoHeight;
+                    pl_LeftVideo.Width = _VideoWidth;
+                    pl_LeftVideo.Height = _VideoHeight;
                     // A single panel is centred. For example, a 912-wide form and a 448-wide video
                     // give x = 232.
-                    pl_LeftVedio.Location = new System.Drawing.Point((this.Width - pl_LeftVedio.Width) / 2, _VideoLocationY);
+                    pl_LeftVideo.Location = new System.Drawing.Point((this.Width - pl_LeftVideo.Width) / 2, _VideoLocationY);
                 }
-                else if (!pl_LeftVedio.Visible && pl_RightVideo.Visible)
+                else if (!pl_LeftVideo.Visible && pl_RightVideo.Visible)
                 {
                     pl_RightVideo.Width = _VideoWidth;
                     pl_RightVideo.Height = _VideoHeight;
@@ -369,24 +369,24 @@ namespace VehicleVideoPlayer
             else
             {
                 playerHeader1.Visible = false;
-                if (pl_LeftVedio.Visible && pl_RightVideo.Visible)
+                if (pl_LeftVideo.Visible && pl_RightVideo.Visible)
                 {
                     // Two panels share the screen with a 6 px gap. For example, a 1920-wide screen
                     // gives (1920 − 6) / 2 = 957 each, and the right panel starts at 963.
-                    pl_LeftVedio.Width = pl_RightVideo.Width = (_ScreenWidth - 6) / 2;
+                    pl_LeftVideo.Width = pl_RightVideo.Width = (_ScreenWidth - 6) / 2;
                     // The height leaves room for the control bar and, when it is shown, the
                     // dashboard plus 2 px.
-                    pl_LeftVedio.Height = pl_RightVideo.Height = _ScreenHeight - (pl_Controls.Height + (_IsShowDashboard ? dashboard.Height + 2 : 0));
-                    pl_LeftVedio.Location = new System.Drawing.Point(0, 0);
-                    pl_RightVideo.Location = new System.Drawing.Point(_ScreenWidth - pl_LeftVedio.Width, 0);
+                    pl_LeftVideo.Height = pl_RightVideo.Height = _ScreenHeight - (pl_Controls.Height + (_IsShowDashboard ? dashboard.Height + 2 : 0));
+                    pl_LeftVideo.Location = new System.Drawing.Point(0, 0);
+                    pl_RightVideo.Location = new System.Drawing.Point(_ScreenWidth - pl_LeftVideo.Width, 0);
                 }
-                else if (pl_LeftVedio.Visible && !pl_RightVideo.Visible)
+                else if (pl_LeftVideo.Visible && !pl_RightVideo.Visible)
                 {
-                    pl_LeftVedio.Width = _ScreenWidth;
-                    pl_LeftVedio.Height = _ScreenHeight - (pl_Controls.Height + (_IsShowDashboard ? dashboard.Height + 2 : 0));
-                    pl_LeftVedio.Location = new System.Drawing.Point(0, 0);
+                    pl_LeftVideo.Width = _ScreenWidth;
+                    pl_LeftVideo.Height = _ScreenHeight - (pl_Controls.Height + (_IsShowDashboard ? dashboard.Height + 2 : 0));
+                    pl_LeftVideo.Location = new System.Drawing.Point(0, 0);
                 }
-                else if (!pl_LeftVedio.Visible && pl_RightVideo.Visible)
+                else if (!pl_LeftVideo.Visible && pl_RightVideo.Visible)
                 {
                     pl_RightVideo.Width = _ScreenWidth;
                     pl_RightVideo.Height = _ScreenHeight - (pl_Controls.Height + (_IsShowDashboard ? dashboard.Height + 2 : 0));
@@ -426,7 +426,7 @@ namespace VehicleVideoPlayer
             {
                 dashboard.Width = (int)this.Width;
                 // Placed directly under the video panels, which start at y = 0 in full screen.
-                dashboard.Location = new Point(0, pl_LeftVedio.Height);
+                dashboard.Location = new Point(0, pl_LeftVideo.Height);
 
                 if (dashboard.Gauges.Visible && dashboard.Chart.Visible)
                 {
@@ -1293,7 +1293,7 @@ namespace VehicleVideoPlayer
             dashboard.Visible = false;
             dashboard.Gauges.Visible = dashboard.Chart.Visible = false;
             _IsShowDashboard = false;
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
         }
 
         private void menu_DoubleScreen_Click(object sender, EventArgs e)
@@ -1306,13 +1306,13 @@ namespace VehicleVideoPlayer
         /// </summary>
         private void ShowDoubleScreen()
         {
-            pl_LeftVedio.Visible = pl_RightVideo.Visible = true;
-            pl_LeftVedio.Width = pl_RightVideo.Width = _VideoWidth;
-            pl_LeftVedio.Height = pl_RightVideo.Height = _VideoHeight;
-            // These locations are overridden by ExtendVedioPanel right after, in both modes.
-            pl_LeftVedio.Location = new Point(0, 0);
+            pl_LeftVideo.Visible = pl_RightVideo.Visible = true;
+            pl_LeftVideo.Width = pl_RightVideo.Width = _VideoWidth;
+            pl_LeftVideo.Height = pl_RightVideo.Height = _VideoHeight;
+            // These locations are overridden by ExtendVideoPanel right after, in both modes.
+            pl_LeftVideo.Location = new Point(0, 0);
             pl_RightVideo.Location = new Point(_VideoLocationX, 0);
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
         }
 
         private void menu_LeftScreen_Click(object sender, EventArgs e)
@@ -1325,9 +1325,9 @@ namespace VehicleVideoPlayer
         /// </summary>
         private void OnlyShowLeftScreen()
         {
-            pl_LeftVedio.Visible = true;
+            pl_LeftVideo.Visible = true;
             pl_RightVideo.Visible = false;
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
         }
 
         private void menu_RightScreen_Click(object sender, EventArgs e)
@@ -1341,8 +1341,8 @@ namespace VehicleVideoPlayer
         private void OnlyShowRightScreen()
         {
             pl_RightVideo.Visible = true;
-            pl_LeftVedio.Visible = false;
-            ExtendVedioPanel(_IsFullScreen);
+            pl_LeftVideo.Visible = false;
+            ExtendVideoPanel(_IsFullScreen);
         }
 
         private void menu_GaugesChart_Click(object sender, EventArgs e)
@@ -1358,7 +1358,7 @@ namespace VehicleVideoPlayer
             dashboard.Gauges.Visible = dashboard.Chart.Visible = true;
             dashboard.Visible = true;
             _IsShowDashboard = true;
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
             ExtendDashboardPanel(_IsFullScreen);
         }
 
@@ -1370,7 +1370,7 @@ namespace VehicleVideoPlayer
             _IsShowDashboard = true;
             dashboard.Gauges.StartProcess();
             dashboard.Chart.StopProcess();
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
             ExtendDashboardPanel(_IsFullScreen);
         }
 
@@ -1382,7 +1382,7 @@ namespace VehicleVideoPlayer
             _IsShowDashboard = true;
             dashboard.Chart.StartProcess();
             dashboard.Gauges.StopProcess();
-            ExtendVedioPanel(_IsFullScreen);
+            ExtendVideoPanel(_IsFullScreen);
             ExtendDashboardPanel(_IsFullScreen);
         }
 
@@ -1582,7 +1582,7 @@ namespace VehicleVideoPlayer
             DisplayVideoTitle();
         }
 
-        private void vbtn_FastFoward_Click(object sender, EventArgs e)
+        private void vbtn_FastForward_Click(object sender, EventArgs e)
         {
             // Stops a running rewind, then both sides play at twice the normal rate.
             StopRewindTimer();
@@ -1863,7 +1863,7 @@ namespace VehicleVideoPlayer
                     vbtn_Pause_Click(this, EventArgs.Empty);
                     break;
                 case Keys.B:
-                    vbtn_FastFoward_Click(this, EventArgs.Empty);
+                    vbtn_FastForward_Click(this, EventArgs.Empty);
                     break;
                 case Keys.F:
                     vbtn_FastBackward_Click(this, EventArgs.Empty);
@@ -1963,7 +1963,7 @@ namespace VehicleVideoPlayer
         private DashboardControl dashboard;
         private PlayerHeader playerHeader1;
         private System.Windows.Forms.Panel pl_RightVideo;
-        private System.Windows.Forms.Panel pl_LeftVedio;
+        private System.Windows.Forms.Panel pl_LeftVideo;
         private System.Windows.Forms.Timer rewindTimer;
         private System.Windows.Forms.Timer gcCollectTimer;
         private System.Windows.Forms.Button vbtn_Next;
@@ -2029,7 +2029,7 @@ namespace VehicleVideoPlayer
             this.lblTime = new System.Windows.Forms.Label();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.pl_RightVideo = new System.Windows.Forms.Panel();
-            this.pl_LeftVedio = new System.Windows.Forms.Panel();
+            this.pl_LeftVideo = new System.Windows.Forms.Panel();
             this.rewindTimer = new System.Windows.Forms.Timer(this.components);
             this.gcCollectTimer = new System.Windows.Forms.Timer(this.components);
             this.playerHeader1 = new PlayerHeader();
@@ -2518,16 +2518,16 @@ namespace VehicleVideoPlayer
             this.pl_RightVideo.Size = new System.Drawing.Size(448, 298);
             this.pl_RightVideo.TabIndex = 40;
             // 
-            // pl_LeftVedio
+            // pl_LeftVideo
             // 
-            this.pl_LeftVedio.BackColor = System.Drawing.SystemColors.ControlText;
-            this.pl_LeftVedio.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pl_LeftVedio.BackgroundImage")));
-            this.pl_LeftVedio.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
-            this.pl_LeftVedio.ContextMenuStrip = this.ccms_Control;
-            this.pl_LeftVedio.Location = new System.Drawing.Point(8, 47);
-            this.pl_LeftVedio.Name = "pl_LeftVedio";
-            this.pl_LeftVedio.Size = new System.Drawing.Size(448, 298);
-            this.pl_LeftVedio.TabIndex = 39;
+            this.pl_LeftVideo.BackColor = System.Drawing.SystemColors.ControlText;
+            this.pl_LeftVideo.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pl_LeftVideo.BackgroundImage")));
+            this.pl_LeftVideo.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
+            this.pl_LeftVideo.ContextMenuStrip = this.ccms_Control;
+            this.pl_LeftVideo.Location = new System.Drawing.Point(8, 47);
+            this.pl_LeftVideo.Name = "pl_LeftVideo";
+            this.pl_LeftVideo.Size = new System.Drawing.Size(448, 298);
+            this.pl_LeftVideo.TabIndex = 39;
             // 
             // rewindTimer
             // 
@@ -2562,7 +2562,7 @@ namespace VehicleVideoPlayer
             this.ClientSize = new System.Drawing.Size(912, 625);
             this.ContextMenuStrip = this.ccms_Control;
             this.Controls.Add(this.pl_RightVideo);
-            this.Controls.Add(this.pl_LeftVedio);
+            this.Controls.Add(this.pl_LeftVideo);
             this.Controls.Add(this.playerHeader1);
             this.Controls.Add(this.pl_Controls);
             this.Controls.Add(this.dashboard);

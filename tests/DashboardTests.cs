@@ -91,7 +91,7 @@ namespace Tests
             try
             {
                 DashboardControl dashboard = Priv.Get<DashboardControl>(mainBoard, "dashboard");
-                Panel left = Priv.Get<Panel>(mainBoard, "pl_LeftVedio"), right = Priv.Get<Panel>(mainBoard, "pl_RightVideo");
+                Panel left = Priv.Get<Panel>(mainBoard, "pl_LeftVideo"), right = Priv.Get<Panel>(mainBoard, "pl_RightVideo");
                 // Escape in the window stays in the window; the menu's shortcut Alt+C closes the dashboard.
                 Priv.Call(mainBoard, "ProcessCmdKey", Message.Create(mainBoard.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero), Keys.Escape);
                 Assert.False(Priv.Get<bool>(mainBoard, "_IsFullScreen"));

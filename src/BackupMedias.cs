@@ -92,14 +92,13 @@ namespace VehicleVideoPlayer
         }
         private void GetDrivers()
         {
-            DriveInfo[] ss = DriveInfo.GetDrives();
-            foreach (DriveInfo s in ss)
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
                 // Only the first removable drive whose name does not start with "A" is offered,
                 // because of the break.
-                if (s.DriveType == DriveType.Removable && !s.Name.Substring(0, 1).Equals("A"))
+                if (drive.DriveType == DriveType.Removable && !drive.Name.Substring(0, 1).Equals("A"))
                 {
-                    cb_Driver.Items.Add(s);
+                    cb_Driver.Items.Add(drive);
                     break;
                 }
             }
@@ -254,8 +253,8 @@ namespace VehicleVideoPlayer
 
         public void SetLanguages()
         {
-            string watermarks = Program.GetSelectedIniFile();
-            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", watermarks), "BackupMedias");
+            string languageFilePath = Program.GetSelectedIniFile();
+            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", languageFilePath), "BackupMedias");
             this.Text = m_Lang.ReadValue("backupMediasTitle");
             btn_Refresh.Text = m_Lang.ReadValue("btn_Refresh");
             btn_BackupDir.Text = m_Lang.ReadValue("btn_BackupDir");

@@ -66,8 +66,8 @@ namespace VehicleVideoPlayer
 
         public void SetLanguages()
         {
-            string watermarks = Program.GetSelectedIniFile();
-            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", watermarks), "Configuration");
+            string languageFilePath = Program.GetSelectedIniFile();
+            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", languageFilePath), "Configuration");
             this.Text = m_Lang.ReadValue("configurationTitle");
             lbl_Language.Text = m_Lang.ReadValue("lbl_Language");
             lbl_CarCaption.Text = m_Lang.ReadValue("lbl_CarCaption");

@@ -44,12 +44,11 @@ namespace VehicleVideoPlayer
 
         private void GetDrivers()
         {
-            DriveInfo[] ss = DriveInfo.GetDrives();
-            foreach (DriveInfo s in ss)
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
-                if (s.DriveType == DriveType.Removable && !s.Name.Substring(0, 1).Equals("A"))
+                if (drive.DriveType == DriveType.Removable && !drive.Name.Substring(0, 1).Equals("A"))
                 {
-                    cb_Driver.Items.Add(s);
+                    cb_Driver.Items.Add(drive);
                     break;
                 }
             }
@@ -59,8 +58,8 @@ namespace VehicleVideoPlayer
 
         public void SetLanguages()
         {
-            string watermarks = Program.GetSelectedIniFile();
-            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", watermarks), "FormatDisk");
+            string languageFilePath = Program.GetSelectedIniFile();
+            Implementation.IniFile m_Lang = new Implementation.IniFile(Path.Combine("Globalization", languageFilePath), "FormatDisk");
             this.Text = m_Lang.ReadValue("formatDiskTitle");
             btn_Format.Text = m_Lang.ReadValue("btn_Format");
             _NoDriverText = m_Lang.ReadValue("msg_NoDriver");

@@ -632,9 +632,9 @@ namespace VehicleVideoPlayer
 
                     // Turns the media URI back into a local path. The GPS file name is that path's
                     // file name without extension, matching what OutputGPSData writes.
-                    string broPath = m.Input.Replace("file:///", "");
-                    broPath = Uri.UnescapeDataString(broPath);
-                    string gpsFilePath = Path.Combine(_GPSDataPath, Path.GetFileNameWithoutExtension(broPath));
+                    string mediaPath = m.Input.Replace("file:///", "");
+                    mediaPath = Uri.UnescapeDataString(mediaPath);
+                    string gpsFilePath = Path.Combine(_GPSDataPath, Path.GetFileNameWithoutExtension(mediaPath));
                     if (File.Exists(gpsFilePath))
                     {
                         string sData = ReadGPSData(gpsFilePath);
@@ -1094,14 +1094,12 @@ namespace VehicleVideoPlayer
                                 if (item.IndexOf(_FolderA, StringComparison.CurrentCulture) > -1)
                                 {
                                     leftMediaInput = new MediaInput(MediaInputType.File, item);
-                                    string secundoA = MatchTwins(item);
-                                    rightMediaInput = new MediaInput(MediaInputType.File, secundoA);
+                                    rightMediaInput = new MediaInput(MediaInputType.File, MatchTwins(item));
                                 }
                                 else if (item.IndexOf(_FolderB, StringComparison.CurrentCulture) > -1)
                                 {
                                     leftMediaInput = new MediaInput(MediaInputType.File, item);
-                                    string secundoB = MatchTwins(item);
-                                    rightMediaInput = new MediaInput(MediaInputType.File, secundoB);
+                                    rightMediaInput = new MediaInput(MediaInputType.File, MatchTwins(item));
                                 }
                                 else
                                 {

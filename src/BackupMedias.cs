@@ -209,11 +209,9 @@ namespace VehicleVideoPlayer
             using (FileStream from = new FileStream(fromFile, FileMode.Open, FileAccess.Read))
             using (FileStream to = new FileStream(toFile, FileMode.Create))
             {
-                long fileLength = from.Length;
                 // A 1 MiB buffer means one cancellation check and one progress report per MiB read.
                 byte[] buffer = new byte[1024 * 1024];
                 int r = from.Read(buffer, 0, buffer.Length);
-                long totalBytes = 0;
                 while (r != 0)
                 {
                     if (backgroundWorker.CancellationPending)
@@ -222,7 +220,6 @@ namespace VehicleVideoPlayer
                         return -1;
                     }
                     to.Write(buffer, 0, r);
-                    totalBytes = totalBytes + r;
                     readedTotalLength += r;
                     // The percentage covers the whole backup, not this file. readedTotalLength arrives
                     // holding the bytes of earlier files and grows only inside this call. For example,

@@ -162,8 +162,8 @@ namespace VehicleVideoPlayer
             _ShowLoadingCaller.BeginInvoke(null, null);
             InitializeComponent();
             SetLanguages();
-            this._ScreenWidth = (int)Screen.GetBounds(this).Width;
-            this._ScreenHeight = (int)Screen.GetBounds(this).Height;
+            this._ScreenWidth = Screen.GetBounds(this).Width;
+            this._ScreenHeight = Screen.GetBounds(this).Height;
             this._PlayerFactory = new MediaPlayerFactory();
             this._LeftMedia = _PlayerFactory.CreateMediaList<IMediaList>();
             this._LeftPlayer = _PlayerFactory.CreateMediaListPlayer<IMediaListPlayer>(_LeftMedia);
@@ -424,7 +424,7 @@ namespace VehicleVideoPlayer
             }
             else
             {
-                dashboard.Width = (int)this.Width;
+                dashboard.Width = this.Width;
                 // Placed directly under the video panels, which start at y = 0 in full screen.
                 dashboard.Location = new Point(0, pl_LeftVideo.Height);
 
@@ -519,7 +519,6 @@ namespace VehicleVideoPlayer
             int aveTotalMSecs = (int)(_TotalTimeSpan.TotalSeconds / dataList.Count * 1000);
             TimeSpan aveTotalTimeSpan = new TimeSpan(0, 0, 0, 0, aveTotalMSecs);
             TimeSpan t = new TimeSpan(0, 0, 0, 0, 0);
-            int sec = 0;
             foreach (DashboardObject obj in dataList)
             {
                 // Keys only collide when the interval truncates to 0 ms, which happens when there
@@ -528,7 +527,6 @@ namespace VehicleVideoPlayer
                 if (!_GPSDatas.ContainsKey(t.Ticks))
                     _GPSDatas.Add(t.Ticks, obj);
                 t = t.Add(aveTotalTimeSpan);
-                sec++;
             }
         }
 
@@ -543,7 +541,6 @@ namespace VehicleVideoPlayer
         private bool PlayMedias(IMediaListPlayer mediaListPlayer, IMediaList mediaList, MediaInputIndex index)
         {
             bool isPlayMedia = false;
-            IMedia m = null;
             try
             {
                 // Both lists are rebuilt from the playlist only when _IsReOpenMedia is set.
@@ -551,12 +548,9 @@ namespace VehicleVideoPlayer
                 if (_IsReOpenMedia)
                 {
                     mediaList.Clear();
-                    int count = 0;
                     foreach (PlaylistItem item in playlistEditorControl.Playlist.Items)
                     {
                         IMedia media = _PlayerFactory.CreateMedia<IMedia>(item.MediaInputA.Source);
-                        if (count == 0)
-                            m = media;
                         string input = item.MediaInputA.Source;
                         // For side B the media created above for side A is replaced by the B
                         // source; side A keeps it.
@@ -574,7 +568,6 @@ namespace VehicleVideoPlayer
                         }
                         else
                             mediaList.Add(null);
-                        count++;
                     }
                 }
                 isPlayMedia = ContinuePlayOrReplay(mediaListPlayer, mediaList);
@@ -670,7 +663,6 @@ namespace VehicleVideoPlayer
                 string[] array = sData.Split(new char[] { '$' });
                 double latitude = 0;
                 double longitude = 0;
-                int secs = 0;
 
                 foreach (string s in array)
                 {
@@ -702,13 +694,11 @@ namespace VehicleVideoPlayer
                     }
                     // Heading is taken from the step since the previous record, using raw values
                     // before conversion. The first record is measured from (0, 0).
-                    double differlat = d.Latitude - latitude;
-                    double differlong = d.Longitude - longitude;
+                    double difflat = d.Latitude - latitude;
+                    double difflong = d.Longitude - longitude;
                     latitude = d.Latitude;
                     longitude = d.Longitude;
-                    double difflat = differlat;
-                    double difflong = differlong;
-                    double distance = (double)Math.Sqrt(Math.Pow(difflat, 2) + Math.Pow(difflong, 2));
+                    double distance = Math.Sqrt(Math.Pow(difflat, 2) + Math.Pow(difflong, 2));
                     //方向在复合里面是北逆时针到西 +,北顺时针到东 -
                     d.Angle = (float)(Math.Acos(Math.Abs(difflat / distance)) * 180 / Math.PI);
                     // A zero step (a standing car) gives 0/0, which is NaN; it counts as heading 0.
@@ -725,7 +715,6 @@ namespace VehicleVideoPlayer
                     d.Longitude = TransformGPS2(d.Longitude);
                     dataList.Add(d);
                     System.Diagnostics.Debug.WriteLine(string.Format("编号：{0} 原始Lat：{1} 原始Long：{2} 转换Lat：{3} 转换Long：{4} Angle:{5}", d.Id, latitude, longitude, d.Latitude, d.Longitude, d.Angle));
-                    secs++;
                 }
                 // Sensor values are attached by position to the records already in dataList.
                 ParseG_SensorData(ref dataList, str, sData);
@@ -777,7 +766,7 @@ namespace VehicleVideoPlayer
         private static double TransformGPS(double data)
         {
             if (data == 0) return data;
-            double dblGPSS = 0, dblGPSM = 0, dblGPSH = 0, dblGPSS2 = 0,
+            double dblGPSM = 0, dblGPSH = 0, dblGPSS2 = 0,
                 dblGPSS1 = 0, dblGPSS0 = 0;
             try
             {
@@ -848,7 +837,6 @@ namespace VehicleVideoPlayer
             //小数部分处理，每两位数为一段，每位数除以60
             //合并结果
             //结果=整数部分+小数部分
-            double ret = 0;
             double p1 = Math.Truncate(data);
             double p2 = data - p1;
 
@@ -865,22 +853,19 @@ namespace VehicleVideoPlayer
             s = (s + m3) / 60;
             s = (s + n) / 60;
 
-            ret = p1 + s;
-
-            return ret;
+            return p1 + s;
         }
 
         private static double TransformGPS2(double data)
         {
             if (data == 0)
                 return data;
-            double ret = 0;
             double d1 = Math.Truncate(data);
             double d2 = data - d1;
 
             // Treats the fraction as minutes ÷ 100. For example, 22.30 becomes 22 + 0.30 × 100 /
             // 60 = 22.5, and 113.45 becomes 113.75.
-            return ret = d1 + d2 * 100 / 60;
+            return d1 + d2 * 100 / 60;
         }
 
         private static double TransformGPS3(double data)
@@ -888,7 +873,6 @@ namespace VehicleVideoPlayer
             if (data == 0)
                 return data;
 
-            double ret = 0;
             double d1 = Math.Truncate(data);
             double d2 = data - d1;
             string s1 = d2.ToString("F06");
@@ -901,7 +885,7 @@ namespace VehicleVideoPlayer
             string s3 = d4.ToString("F06");
             d4 = double.Parse(s3.Substring(s3.IndexOf("0") + 4, 4)) * 0.000001;
 
-            return ret = d1 + d3 + d4;
+            return d1 + d3 + d4;
         }
 
         /// <summary>
@@ -911,7 +895,6 @@ namespace VehicleVideoPlayer
         /// <returns></returns>
         private static byte[] ReadFully(string filePath)
         {
-            byte[] bytes = new byte[32 * 1024];
             using (var input = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 // Starts with a 10 KB buffer; Read2Buffer doubles it as needed. FileShare.Read
@@ -1034,8 +1017,8 @@ namespace VehicleVideoPlayer
 
         private void SetRate4Player(int rate)
         {
-            _LeftPlayer.InnerPlayer.PlaybackRate = (float)rate;
-            _RightPlayer.InnerPlayer.PlaybackRate = (float)rate;
+            _LeftPlayer.InnerPlayer.PlaybackRate = rate;
+            _RightPlayer.InnerPlayer.PlaybackRate = rate;
         }
 
         /// <summary>

@@ -142,7 +142,7 @@ namespace Implementation.Media
                         };
                         _Native.StateChanged += (s, e) =>
                         {
-                            MediaState state = (MediaState)(int)e.State;
+                            MediaState state = (MediaState)e.State;
                             EventThread.Post(() => StateChanged?.Invoke(this, new MediaStateChange(state)));
                         };
                     }
@@ -469,7 +469,7 @@ namespace Implementation.Players
 
         public MediaState PlayerState
         {
-            get { return (MediaState)(int)_Inner.Native.State; }
+            get { return (MediaState)_Inner.Native.State; }
         }
 
         public bool IsPlaying

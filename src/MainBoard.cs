@@ -518,7 +518,7 @@ namespace VehicleVideoPlayer
             // gives 1000 ms, so the records sit at 0 s, 1 s, 2 s and so on.
             int aveTotalMSecs = (int)(_TotalTimeSpan.TotalSeconds / dataList.Count * 1000);
             TimeSpan aveTotalTimeSpan = new TimeSpan(0, 0, 0, 0, aveTotalMSecs);
-            TimeSpan t = new TimeSpan(0, 0, 0, 0, 0);
+            TimeSpan t = TimeSpan.Zero;
             foreach (DashboardObject obj in dataList)
             {
                 // Keys only collide when the interval truncates to 0 ms, which happens when there
@@ -1089,7 +1089,7 @@ namespace VehicleVideoPlayer
                                     leftMediaInput = new MediaInput(MediaInputType.File, item);
                                     rightMediaInput = new MediaInput(MediaInputType.File, "");
                                 }
-                                PlaylistItem playlistItem = new PlaylistItem(leftMediaInput, rightMediaInput, item, TimeSpan.FromMilliseconds(0));
+                                PlaylistItem playlistItem = new PlaylistItem(leftMediaInput, rightMediaInput, item, TimeSpan.Zero);
                                 playlistEditorControl.Playlist.Items.Add(playlistItem);
                                 
                                 if (_IsParseMedia)
@@ -1434,9 +1434,8 @@ namespace VehicleVideoPlayer
 
         private void vbtn_Snapshot_Click(object sender, EventArgs e)
         {
-            // GetHashCode of an enum is its underlying value, so this returns for the state whose
-            // value is 0.
-            if (!(GetActivePlayer().PlayerState.GetHashCode() > 0))
+            // Returns while the player is in its first state, NothingSpecial.
+            if (!(GetActivePlayer().PlayerState > MediaState.NothingSpecial))
                 return;
             // The file name uses the displayed time, for example "00:01:30" gives A_00_01_30.png
             // and B_00_01_30.png.
